@@ -108,15 +108,15 @@ public class DragAndDrop : MonoBehaviour
                     numberOfLocked++;
                     if (numberOfLocked == sourceFruits.Length)
                     {
-                        foreach (GameObject fruit1 in sourceFruits)
+                        foreach (GameObject sourceFruit in sourceFruits)
                         {
                             // Making every piece dynamic lets gravity drop the finished picture
                             // before the praise text appears.
-                            fruit1.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
+                            sourceFruit.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
                         }
-                        foreach (GameObject fruit2 in targetFruits)
+                        foreach (GameObject targetFruit in targetFruits)
                         {
-                            fruit2.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
+                            targetFruit.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
                         }
                         // Praise appears after 2 seconds and the scene changes 5 seconds later.
                         Invoke("EndLevel",2);
