@@ -83,7 +83,7 @@ public class DragAndDrop : MonoBehaviour
                 
                 if (moveAllowed == true)
                 {
-                    transform.position = new Vector2(touchPosition.x, touchPosition.y);
+                    transform.position = touchPosition;
                     GetComponent<SpriteRenderer>().color = Color.red;
                     GetComponent<SpriteRenderer>().sortingOrder = 7;
                     // Turns the fruit yellow when it is within 0.5 units of its target on both
